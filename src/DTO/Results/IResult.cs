@@ -24,3 +24,7 @@ public enum ResultCode
     NotAllowed,
     InvalidLicense
 }
+
+public interface IResult : IResult<object>
+{
+}

@@ -1,0 +1,8 @@
+namespace Lanvolio.Utility.Requests;
+
+/// <summary>
+/// Marks a request that only reads.
+/// </summary>
+public interface IQuery
+{
+}
