@@ -13,7 +13,7 @@ public abstract class BaseApiController : ControllerBase
     /// </summary>
     protected ActionResult Result<T>(IResult<T> result)
     {
-        ObjectResult res = result.Code switch
+        return result.Code switch
         {
             ResultCode.Successful => Ok(result),
             ResultCode.NotFound => NotFound(result),
@@ -24,7 +24,5 @@ public abstract class BaseApiController : ControllerBase
             ResultCode.NoPermission => StatusCode(StatusCodes.Status403Forbidden, result),
             _ => Ok(result)
         };
-
-        return res;
     }    
 }

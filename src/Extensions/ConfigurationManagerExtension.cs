@@ -11,8 +11,6 @@ public static class ConfigurationManagerExtension
     /// </summary>
     public static IConfigurationManager AddJsonConfig<T>(this IConfigurationManager manager, IHostEnvironment env)
     {
-        var name = typeof(T).Assembly.GetName().Name;
-        var location = System.Reflection.Assembly.GetAssembly(typeof(T)).Location;
         manager.AddJsonFile($"appsettings.json", true, true);
         manager.AddJsonFile($"appsettings.{env.EnvironmentName}.json", true, true);
         return manager;

@@ -115,7 +115,6 @@ public static class DbServiceExtension
         using IServiceScope serviceScope = application.ApplicationServices.CreateScope();
         T context = serviceScope.ServiceProvider.GetRequiredService<T>();
         var env = serviceScope.ServiceProvider.GetRequiredService<IWebHostEnvironment>();
-        var logger = serviceScope.ServiceProvider.GetRequiredService<ILogger<T>>();
         if (env.IsDevelopment())
         {
             context.Database.Migrate();
