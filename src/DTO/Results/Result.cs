@@ -8,14 +8,14 @@ namespace Lanvolio.Utility.DTO.Results;
 /// </summary>
 public class Result : Result<object>, IResult
 {
-    public new static Result Failure(string message, ResultCode code = ResultCode.Failed)
+    public static Result Failure(string message, ResultCode code = ResultCode.Failed)
     {
         // Returns a Result<object> where Result is declared, so this compiles only through a
         // conversion that Result<object> supplies.
         return new Result<object>(false, message, null, code);
     }
 
-    public new static Result<T> Failure<T>(string message, ResultCode code = ResultCode.Failed)
+    public static Result<T> Failure<T>(string message, ResultCode code = ResultCode.Failed)
     {
         return new Result<T>(false, message, default, code);
     }
@@ -25,17 +25,17 @@ public class Result : Result<object>, IResult
         return new Result<T>(true, message, data, code);
     }
 
-    public new static Result Success(string message = "", object data = null, ResultCode code = ResultCode.Successful)
+    public static Result Success(string message = "", object data = null, ResultCode code = ResultCode.Successful)
     {
         return new Result<object>(true, message, data, code);
     }
 
-    public static new Result<T> NotFound<T>(string message = "")
+    public static Result<T> NotFound<T>(string message = "")
     {
         return new Result<T>(false, message, default, ResultCode.NotFound);
     }
 
-    public static new Result NotFound(string message)
+    public static Result NotFound(string message)
     {
         return new Result<object>(false, message, null, ResultCode.NotFound);
     }
@@ -43,7 +43,7 @@ public class Result : Result<object>, IResult
     /// <summary>
     /// Maps to ResultCode.NoPermission, which BaseApiController turns into HTTP 403.
     /// </summary>
-    public static new Result NoPermission(string message = "")
+    public static Result NoPermission(string message = "")
     {
         return new Result<object>(false, message, null, ResultCode.NoPermission);
     }
