@@ -11,7 +11,7 @@ public static class ConfigurationManagerExtension
     /// </summary>
     public static IConfigurationManager AddJsonConfig<T>(this IConfigurationManager manager, IHostEnvironment env)
     {
-        manager.AddJsonFile($"appsettings.json", true, true);
+        manager.AddJsonFile("appsettings.json", true, true);
         manager.AddJsonFile($"appsettings.{env.EnvironmentName}.json", true, true);
         return manager;
     }
